@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # The tests: builds the site, serves a copy of it with a database of its own (schema, then tests/seed.sql) on a free
-# loopback port through start.sh, runs the tests against it over HTTP, and stops it.
+# loopback port through start.sh, runs the tests against it over HTTP (and sqlite3 on its database), and stops it.
 set -euo pipefail
 cd "$(dirname "$0")"
 dotnet build src -nologo -v q
@@ -16,4 +16,4 @@ until curl -sf -o /dev/null "http://127.0.0.1:$port/"; do
     kill -0 $server 2>/dev/null || { cat "$site/server.log"; exit 1; }
     sleep 1
 done
-SITE_URL=http://127.0.0.1:$port/ dotnet test tests -nologo
+SITE_URL=http://127.0.0.1:$port/ SITE_DB=$site/App_Data/Caravan.db dotnet test tests -nologo

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Linq;
 using System.Net.Http;
 using System.Text.Json;
@@ -39,14 +40,15 @@ namespace CaravanMobileApplication.Tests
         {
             var csv = "SREF,REFERENCE,BRAND,RANGE,MODEL,CURRENT,INTRO_DATE,DISC_DATE,TYPE,BODY,MASS,GROSS,LOAD,TOW_CAP\n"
                 + "10,U1,Isuzu,DMax,250 HO LE,Y,2013/05,,LCV,DC,1900,2950,1050,3500\n"
-                + "11,U2,Isuzu,DMax,300 LX 4x4,Y,2014/07,,LCV,DC,2000,3000,1000,3500\n"
+                + "11,U2,Isuzu,DMax,\"300 LX, 4x4\",Y,,,LCV,DC,2000,3000,1000,3500\n"
+                + "12,U3,Isuzu,MUX,3.0 LS,Y,2017/01\n"
                 + "Grand Total,,,,,,,,,,,,,\n";
             var form = new MultipartFormDataContent { { new StringContent(csv), "file", "vehicles.csv" } };
 
             var answer = await Client.PostAsync("Upload/UploadVehicleCsv", form);
 
-            Assert.Equal("\"File Upload Success 2 inserted\"", await answer.Content.ReadAsStringAsync());
-            Assert.Equal(new[] { "Isuzu DMax 2013 - 250HOLE", "Isuzu DMax 2014 - 300LX4x4" }, (await Search("Vehicles", "isuzu")).Texts);
+            Assert.Equal("\"File Upload Success 3 inserted\"", await answer.Content.ReadAsStringAsync());
+            Assert.Equal(new[] { "Isuzu DMax 2013 - 250 HO LE", "Isuzu DMax  - 300 LX, 4x4", "Isuzu MUX 2017 - 3.0 LS" }, (await Search("Vehicles", "isuzu")).Texts);
         }
 
         [Fact]
@@ -76,6 +78,17 @@ namespace CaravanMobileApplication.Tests
             var (total, texts) = await Search(api, searchTerm, pageSize: 2, pageNum: 2);
             Assert.Equal(3, total);
             Assert.Equal(new[] { lastOfThree }, texts);
+        }
+
+        // Each request searches the database as it is now, not through an earlier request's data context.
+        [Theory]
+        [InlineData("Caravans", "sprite", "UPDATE Caravans SET Model = 'Swift II' WHERE Model = 'Swift'", "Sprite Swift II")]
+        [InlineData("Vehicles", "navara", "UPDATE Vehicles SET Model = '2.3 dCi' WHERE Model = '2.5 dCi'", "Nissan Navara 2010 - 2.3 dCi")]
+        public async Task SearchSeesRowsChangedByHand(string api, string searchTerm, string update, string expected)
+        {
+            await Search(api, searchTerm);
+            Process.Start("sqlite3", new[] { Environment.GetEnvironmentVariable("SITE_DB"), update }).WaitForExit();
+            Assert.Equal(new[] { expected }, (await Search(api, searchTerm)).Texts);
         }
 
         [Theory]

@@ -62,14 +62,14 @@ namespace CaravanMobileApplication.Repositories
         {
             //check if already cached
             var key = "Caravans";
-            if (HttpContext.Current.Cache[key] != null)
+            if (HttpContext.Current.Items[key] != null)
             {
-                return (IQueryable<Caravan>)HttpContext.Current.Cache[key];
+                return (IQueryable<Caravan>)HttpContext.Current.Items[key];
             }
             
             var caravans = db.Caravans.AsQueryable(); //get all data from database
             //add to execution cache
-            HttpContext.Current.Cache[key] = caravans;
+            HttpContext.Current.Items[key] = caravans;
 
             return caravans;
         }

@@ -16,7 +16,7 @@ namespace CaravanMobileApplication.Repositories
                 pagedResults.Results.Add(new Select2Result()
                 {
                     id = vehicle.Id.ToString(),
-                    text = $"{vehicle.Brand} {vehicle.Range} {vehicle.IntroDate.Substring(0,4)} - {vehicle.Model}",
+                    text = $"{vehicle.Brand} {vehicle.Range} {vehicle.IntroDate?.Substring(0, Math.Min(4, vehicle.IntroDate.Length))} - {vehicle.Model}",
                     Gross = vehicle.Gross,
                     Load = vehicle.Load,
                     Mass = vehicle.Mass,

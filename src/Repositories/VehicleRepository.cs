@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Web;
 using CaravanMobileApplication.DataAccess;
 using CaravanMobileApplication.Estensions;
@@ -54,10 +55,10 @@ namespace CaravanMobileApplication.Repositories
 
         private IQueryable<Vehicle> GetVehiclesQuery(string searchTerm)
         {
-            searchTerm = searchTerm.ToUpper();
+            searchTerm = searchTerm.ToUpper().Trim();
 
             //split user input into array seperated by spaces ex: ford vanserie 150 2008
-            var splitTerms = searchTerm.Split(' ');
+            var splitTerms = searchTerm.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 
             //if there are 2 search terms
             // i.e. Brand and range only
@@ -98,14 +99,14 @@ namespace CaravanMobileApplication.Repositories
         {
             //check if already cached
             var key = "vehicles";
-            if (HttpContext.Current.Cache[key] != null)
+            if (HttpContext.Current.Items[key] != null)
             {
-                return (IQueryable<Vehicle>)HttpContext.Current.Cache[key];
+                return (IQueryable<Vehicle>)HttpContext.Current.Items[key];
             }
 
             var vehicles = db.Vehicles.AsQueryable(); //get all data from database
             //add to execution cache
-            HttpContext.Current.Cache[key] = vehicles;
+            HttpContext.Current.Items[key] = vehicles;
 
             return vehicles;
         }
@@ -120,21 +121,22 @@ namespace CaravanMobileApplication.Repositories
             while ((line = reader.ReadLine()) != null)
             {
                 //Create list of vehicle lines from csv
-                lines.Add(line.Trim().Replace(" ", "").Replace(",", " "));
+                lines.Add(line.Trim());
             }
 
             //remove header
-            lines.Remove(lines[0]);
+            lines.Remove(lines.FirstOrDefault());
 
             //remove the Grand Total line so it does not get uploaded.
-            lines.Remove(lines[lines.Count - 1]);
+            lines.Remove(lines.LastOrDefault());
 
             using (var dataBase = new CaravanMobileApplicationEntities())
             {
                 foreach (var spline in lines)
                 {
                     Vehicle v = new Vehicle();
-                    var parsedVehicle = spline.Split(' ');
+                    //split on the commas outside quotes; missing trailing columns are empty
+                    var parsedVehicle = Regex.Split(spline, ",(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)").Select(f => f.Trim(' ', '"')).Concat(Enumerable.Repeat(string.Empty, 14)).ToArray();
                     v.Sref = parsedVehicle[0] != "" ? parsedVehicle[0] : string.Empty;
                     v.Reference = parsedVehicle[1] != "" ? parsedVehicle[1] : string.Empty;
                     v.Brand = parsedVehicle[2] != "" ? parsedVehicle[2] : string.Empty;
@@ -149,12 +151,12 @@ namespace CaravanMobileApplication.Repositories
                     v.Gross = parsedVehicle[11] != "" ? int.Parse(parsedVehicle[11]) : 0;
                     v.Load = parsedVehicle[12] != "" ? int.Parse(parsedVehicle[12]) : 0;
                     v.TowCap = parsedVehicle[13] != "" ? int.Parse(parsedVehicle[13]) : 0;
-                    db.Vehicles.Add(v);
+                    dataBase.Vehicles.Add(v);
                 }
 
                 try
                 {
-                    var recordsAdded = db.SaveChanges();
+                    var recordsAdded = dataBase.SaveChanges();
                     return new CsvResult {RecordsAdded = recordsAdded, Exceptions = null};
                 }
                 catch (global::System.Data.Entity.Infrastructure.DbUpdateException ex)
