@@ -27,21 +27,21 @@ namespace CaravanMobileApplication.Repositories
             return pagedResults;
         }
 
-        public static Select2PagedResult CaravansToSelect2Format(List<DataAccess.Caravan> vehicles, int totalVehicles)
+        public static Select2PagedResult CaravansToSelect2Format(List<DataAccess.Caravan> caravans, int totalCaravans)
         {
             Select2PagedResult pagedResults = new Select2PagedResult();
             pagedResults.Results = new List<Select2Result>();
-            foreach (DataAccess.Caravan vehicle in vehicles)
+            foreach (DataAccess.Caravan caravan in caravans)
             {
                 pagedResults.Results.Add(new Select2Result()
                 {
-                    id = vehicle.Id.ToString(),
-                    text = $"{vehicle.Make} {vehicle.Model}",
-                    Gross = vehicle.GVM,
-                    Mass = vehicle.LicenseWeight
+                    id = caravan.Id.ToString(),
+                    text = $"{caravan.Make} {caravan.Model}",
+                    Gross = caravan.GVM,
+                    Mass = caravan.LicenseWeight
                 });
             }
-            pagedResults.Total = totalVehicles;
+            pagedResults.Total = totalCaravans;
             return pagedResults;
         }
     }
