@@ -78,9 +78,9 @@ namespace CaravanMobileApplication.Repositories
                 var range = splitTerms[1];
 
                 //positions of brand and range
-                var firstThreeTerms = new [] {0, 1};
+                var brandAndRangePositions = new [] {0, 1};
                 //remaining non-empty terms
-                var items = splitTerms.Where((v, i) => i != firstThreeTerms[0] && i != firstThreeTerms[1] && !string.IsNullOrEmpty(v)).ToArray();
+                var items = splitTerms.Where((v, i) => i != brandAndRangePositions[0] && i != brandAndRangePositions[1] && !string.IsNullOrEmpty(v)).ToArray();
 
                 // Filter all vehicles that match brand and range and contain all remaining terms in the model
                 return Vehicles.Where(a => a.Brand.Contains(brand) && a.Range.Contains(range))
@@ -163,7 +163,7 @@ namespace CaravanMobileApplication.Repositories
                 {
                     //log the message of each inner exception
                     var errors = ex.GetInnerExceptions().ToList();
-                    using (var dbLongEntityFrameworkErrors = new CaravanMobileApplicationEntities())
+                    using (var dbLogEntityFrameworkErrors = new CaravanMobileApplicationEntities())
                     {
                         foreach (var innerException in errors)
                         {
@@ -172,9 +172,9 @@ namespace CaravanMobileApplication.Repositories
                                 DateCreated = DateTime.Now,
                                 Message = innerException.Message
                             };
-                            dbLongEntityFrameworkErrors.ErrorLogs.Add(errorLog);
+                            dbLogEntityFrameworkErrors.ErrorLogs.Add(errorLog);
                         }
-                        dbLongEntityFrameworkErrors.SaveChanges();
+                        dbLogEntityFrameworkErrors.SaveChanges();
                     }
                     return new CsvResult { RecordsAdded = 0, Exceptions = errors };
                 }
