@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Entity.Infrastructure;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -159,7 +160,7 @@ namespace CaravanMobileApplication.Repositories
                     var recordsAdded = dataBase.SaveChanges();
                     return new CsvResult {RecordsAdded = recordsAdded, Exceptions = null};
                 }
-                catch (global::System.Data.Entity.Infrastructure.DbUpdateException ex)
+                catch (DbUpdateException ex)
                 {
                     //log the message of each inner exception
                     var errors = ex.GetInnerExceptions().ToList();
